@@ -1,4 +1,54 @@
 using UnityEngine;
+using System.Collections.Generic;
+
+//SDK中间层, 安卓与其他平台各有实现
+public abstract class SDKInterface
+{
+    private static SDKInterface _instance;
+
+    protected Dictionary<string, object> m_u8Param = new Dictionary<string, object>();
+
+    public static SDKInterface Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+#if UNITY_ANDROID && !UNITY_EDITOR
+                _instance = new SDKInterfaceAndroid();
+#else
+                _instance = new SDKInterfaceDaldanex();
+#endif
+            }
+            return _instance;
+        }
+    }
+
+    public virtual void Init()
+    {
+        m_u8Param[SDKConsts.TOKEN_APP_ID] = (int)Singleton<GameLogin>.Instance.AppID;
+        m_u8Param[SDKConsts.TOKEN_CHANNEL_ID] = Singleton<GameLogin>.Instance.ChannelID;
+        m_u8Param["u8URL"] = Singleton<GameLogin>.Instance.U8_URL;
+    }
+
+    public abstract void LoginCustom(string customData);
+    public abstract void Login();
+    public abstract void Login(string name, string pwd);
+    public abstract void Pay(PayParams param);
+    public abstract void Share(ShareParams param);
+    public abstract bool Logout();
+    public abstract bool SDKExit();
+    public abstract void FastRegister();
+    public abstract void Register(string name, string pwd);
+    public abstract void SwitchLogin();
+    public abstract bool ShowAccountCenter();
+    public abstract void SubmitGameData(GameParams param);
+    public abstract bool IsSupportExit();
+    public abstract bool IsSupportAccountCenter();
+    public abstract bool IsSupportLogout();
+    public abstract void ClearSdkToken();
+    public abstract void UnBindUser(string u8ID);
+}
 
 //Login
 

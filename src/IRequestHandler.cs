@@ -1,0 +1,6 @@
+using System.IO;
+
+public interface IRequestHandler
+{
+    void HandleStream(Stream stream);
+}

@@ -241,6 +241,9 @@ public class GameLogin : Singleton<GameLogin> {
     }
 
     void OnServerConfigFailed() { 
+        if ( m_loginInterface != null ) {
+            m_loginInterface.ServerConfigFailed();
+        }
         m_state = ELoginState.ServerConfigureFailed;
     }
 

@@ -183,7 +183,7 @@ namespace UnityEngine
 
         public T GetStatic<T>(string fieldName)
         {
-            Print(fieldName, new object[0]);
+            Print("GetStatic", new object[] { fieldName });
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(m_name + "." + fieldName) : default(T);
         }
 

@@ -11,6 +11,7 @@ using System.Text;
 public sealed class Host : IDisposable
 {
     public readonly U8Server Server;
+    public readonly int Port;
     public readonly string Streaming = NewFolder();
     public readonly string Persistent = NewFolder();
 
@@ -20,11 +21,11 @@ public sealed class Host : IDisposable
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        Port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         string config = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "sdkconfig.txt"));
-        File.WriteAllText(Path.Combine(Streaming, "sdkconfig.txt"), config.Replace("18090", port.ToString()));
-        Server = new U8Server(port, "YOUR_BASE_APP_KEY");
+        File.WriteAllText(Path.Combine(Streaming, "sdkconfig.txt"), config.Replace("18090", Port.ToString()));
+        Server = new U8Server(Port, "YOUR_BASE_APP_KEY");
         if (serve) Server.Start();
     }
 
@@ -58,9 +59,10 @@ public sealed class Host : IDisposable
         }
     }
 
-    public static string[] Lines(string output, string member)
+    /// <summary>The printed callbacks of these members, in order.</summary>
+    public static string[] Lines(string output, params string[] members)
     {
-        return output.Split('\n').Where(l => l.StartsWith(member + " ") || l == member).ToArray();
+        return output.Split('\n').Where(l => members.Any(m => l.StartsWith(m + " ") || l == m)).ToArray();
     }
 
     public void Dispose()

@@ -1,7 +1,8 @@
 // Stand-in for the game's auth, server-list and pay server: HTTP on 127.0.0.1 with its users in
 // memory, the server list and the notice from the data files beside it.
 // Start: dotnet Server.dll PORT APP_KEY [USERS_FILE]: the app key that the client signs its token
-// checks with, and a file that keeps the accounts (not the balances) from one run to the next.
+// checks with, and a file that keeps the accounts (not the balances) from one run to the next,
+// written at each registration.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -78,12 +79,7 @@ public class U8Server
             string answer = null;
             try
             {
-                lock (m_users)
-                {
-                    answer = Answer(path, HttpUtility.ParseQueryString(body));
-                    if (m_usersFile != null)
-                        File.WriteAllText(m_usersFile, JsonSerializer.Serialize(m_users.Select(u => new { u.Id, u.Name, u.Password })));
-                }
+                lock (m_users) answer = Answer(path, HttpUtility.ParseQueryString(body));
             }
             catch (Exception e)
             {
@@ -113,6 +109,8 @@ public class U8Server
                 if (string.IsNullOrEmpty(form["userName"]) || string.IsNullOrEmpty(form["password"])) return Result(1);
                 if (m_users.Any(u => u.Name == form["userName"])) return Result(2);
                 m_users.Add(new User { Id = 1001 + m_users.Count, Name = form["userName"], Password = form["password"] });
+                if (m_usersFile != null)
+                    File.WriteAllText(m_usersFile, JsonSerializer.Serialize(m_users.Select(u => new { u.Id, u.Name, u.Password })));
                 return Result(0);
             case "daldanex/login":
                 user = m_users.FirstOrDefault(u => u.Name == form["userName"] && u.Password == form["password"]);

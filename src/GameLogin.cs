@@ -270,6 +270,7 @@ public class GameLogin : Singleton<GameLogin> {
         }
 
         if ( param.IsGuest ) {
+            m_guestLoginParam = param;
             SaveAccount();
         }
     }
@@ -435,6 +436,7 @@ public class GameLogin : Singleton<GameLogin> {
         Logouted();
         AccountInfo account = m_loginArgs.Config.Accounts.GetAccount( name );
         if ( account != null ) {
+            account.Password = pwd;
             m_loginArgs.CurrentAccount = m_fixedAccount = account;
             AutoLogining();
         } else {

@@ -180,6 +180,14 @@ public class LoginArgs
 				OnFailed = null;
 			}
 		}
+		catch (FormatException e) {
+			Debugger.Log("LoadXml" + e.ToString());
+
+			if (OnFailed != null) {
+				OnFailed();
+				OnFailed = null;
+			}
+		}
 	}
 
 	public void SaveXml ()

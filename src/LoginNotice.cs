@@ -38,7 +38,7 @@ public class LoginNotice : Singleton<LoginNotice>
     {
 		UnitySingleton<URLPost>.Instance.Post (url, (obj) =>
 		{
-			DeserializeNotice(obj.ToString());
+			DeserializeNotice(Convert.ToString(obj));
 		});
     }
 

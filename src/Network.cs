@@ -8,9 +8,10 @@ using System.Net.Sockets;
 
 public class Network {
     public static string MD5Hash( string input ) {
-        MD5 md5 = MD5.Create();
-
-        byte[] hash = md5.ComputeHash( Encoding.UTF8.GetBytes( input ) );
+        byte[] hash;
+        using ( MD5 md5 = MD5.Create() ) {
+            hash = md5.ComputeHash( Encoding.UTF8.GetBytes( input ) );
+        }
         StringBuilder sb = new StringBuilder();
 
         for ( int i = 0; i < hash.Length; i++ ) {
@@ -55,9 +56,15 @@ public class Network {
             posPort++;
             host = url.Substring( posHost, posPort - posHost - 1 );
             posPath = url.IndexOf( "/", posPort );
+            if ( posPath == -1 ) {
+                posPath = url.Length;
+            }
             port = url.Substring( posPort, posPath - posPort );
         } else {
             posPath = url.IndexOf( "/", posHost );
+            if ( posPath == -1 ) {
+                posPath = url.Length;
+            }
             host = url.Substring( posHost, posPath - posHost );
             port = "80";
         }

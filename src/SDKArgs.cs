@@ -46,6 +46,15 @@ public class SDKArgs
 
     void OnRes(bool b, object str)
     {
+        if (!b)
+        {
+            if (OnFailed != null)
+            {
+                OnFailed();
+            }
+            return;
+        }
+
         var _str = str.ToString();
         DecodeConfig(_str);
     }

@@ -61,8 +61,8 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         m_mivaRexURL = string.Format("{0}daldanex/login", u8URL);
         m_daldanexTokenURL = string.Format("{0}user/getToken", u8URL);
         m_daldanexPayURL = string.Format("{0}daldanex/pay", u8URL);
-        m_daldanexBindGuestURL = string.Format("{0}/user/bindGuest", u8URL);
-        m_daldanexUnBindUserURL = string.Format("{0}/user/unBindUser", u8URL);
+        m_daldanexBindGuestURL = string.Format("{0}user/bindGuest", u8URL);
+        m_daldanexUnBindUserURL = string.Format("{0}user/unBindUser", u8URL);
 
         Debugger.Log("U8URL={0}", u8URL);
         Debugger.Log("RegisterURL={0}", m_daldanexRegisterURL);
@@ -103,8 +103,10 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
     string GenerateGuestPassword()
     {
         byte[] bytes = new byte[8];
-        RandomNumberGenerator rng = RandomNumberGenerator.Create();
-        rng.GetBytes(bytes);
+        using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+        {
+            rng.GetBytes(bytes);
+        }
         return BitConverter.ToString(bytes).Replace("-", "").ToLower();
     }
 
@@ -136,6 +138,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
     {
         if (obj == null)
         {
+            Singleton<GameLogin>.Instance.RegisterFailed("daldanex 注册失败");
             return;
         }
 
@@ -191,7 +194,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         form.AddField(SDKConsts.USER_PASSWORD, Network.MD5Hash(pwd));
         URLPost.Instance.Post(m_mivaRexURL, form, delegate(object obj)
         {
-            string strRet = obj.ToString();
+            string strRet = Convert.ToString(obj);
             MivaRexResult(strRet);
         });
     }
@@ -259,7 +262,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         form.AddField(SDKConsts.TOKEN_SIGN, sign);
         URLPost.Instance.Post(m_daldanexTokenURL, form, delegate(object obj)
         {
-            string strRet = obj.ToString();
+            string strRet = Convert.ToString(obj);
             DaldanexTokenResult(strRet);
         });
     }
@@ -344,7 +347,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         form.AddField("newUserID", curU8ID);
         URLPost.Instance.Post(m_daldanexBindGuestURL, form, delegate(object obj)
         {
-            string strRet = obj.ToString();
+            string strRet = Convert.ToString(obj);
             DaldanexBindGuestResult(strRet);
         });
     }
@@ -416,6 +419,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
     {
         if (obj == null)
         {
+            Singleton<GameLogin>.Instance.PayFailed("daldanex 支付系统错误");
             return;
         }
 
@@ -460,9 +464,9 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         form.AddField(SDKConsts.UN_BIND_USER_ID, u8ID);
         URLPost.Instance.Post(m_daldanexUnBindUserURL, form, delegate(object obj)
         {
-            Debugger.Log("UnBindUser result: " + obj.ToString());
+            Debugger.Log("UnBindUser result: " + Convert.ToString(obj));
             Dictionary<string, object> dict = Singleton<JsonSerialize>.
-                Instance.DecodeJsonToDict(obj.ToString());
+                Instance.DecodeJsonToDict(Convert.ToString(obj));
             object retObj = null;
             if (dict != null)
                 dict.TryGetValue(SDKConsts.RESULT, out retObj);

@@ -7,12 +7,14 @@ public class URLPost : UnitySingleton<URLPost> {
 		StartCoroutine(HandleReq(url, callback));
     }
 	IEnumerator HandleReq(string url, System.Action<object> callback){
-		UnityWebRequest www = UnityWebRequest.Get(url);
-		yield return www.SendWebRequest();
-		if(!string.IsNullOrEmpty(www.error)){
-			Debugger.Log(string.Format("[Request]HTTP Errors:{0}", www.error));
-		}else if(www.isDone){
-			callback(www.downloadHandler.text);
+		using (UnityWebRequest www = UnityWebRequest.Get(url)) {
+			yield return www.SendWebRequest();
+			if(!string.IsNullOrEmpty(www.error)){
+				Debugger.Log(string.Format("[Request]HTTP Errors:{0}", www.error));
+				callback(null);
+			}else if(www.isDone){
+				callback(www.downloadHandler.text);
+			}
 		}
     }
 	
@@ -20,25 +22,28 @@ public class URLPost : UnitySingleton<URLPost> {
 		StartCoroutine(HandleReq(url, wf, callback));
     }
 	IEnumerator HandleReq(string url, WWWForm wf, System.Action<object> callback){
-		UnityWebRequest www = UnityWebRequest.Post(url, wf);
-		yield return www.SendWebRequest();
-		if(!string.IsNullOrEmpty(www.error)){
-			Debugger.Log(string.Format("[Request]HTTP Errors:{0}", www.error));
-		}else if(www.isDone){
-			callback(www.downloadHandler.text);
+		using (UnityWebRequest www = UnityWebRequest.Post(url, wf)) {
+			yield return www.SendWebRequest();
+			if(!string.IsNullOrEmpty(www.error)){
+				Debugger.Log(string.Format("[Request]HTTP Errors:{0}", www.error));
+				callback(null);
+			}else if(www.isDone){
+				callback(www.downloadHandler.text);
+			}
 		}
     }
 
     IEnumerator HandleReq(string url, WWWForm wf, System.Action<object> success, System.Action<object> failed) {
-        UnityWebRequest www = UnityWebRequest.Post(url, wf);
-        yield return www.SendWebRequest();
-        if ( !string.IsNullOrEmpty(www.error)) {
-            Debugger.Log(string.Format("[Request]HTTP Errors:{0}", www.error));
-            if (failed != null) {
-                failed(www.error);
+        using (UnityWebRequest www = UnityWebRequest.Post(url, wf)) {
+            yield return www.SendWebRequest();
+            if ( !string.IsNullOrEmpty(www.error)) {
+                Debugger.Log(string.Format("[Request]HTTP Errors:{0}", www.error));
+                if (failed != null) {
+                    failed(www.error);
+                }
+            } else if ( www.isDone ) {
+                success(www.downloadHandler.text);
             }
-        } else if ( www.isDone ) {
-            success(www.downloadHandler.text);
         }
     }
 }

@@ -13,11 +13,12 @@ public class UnityWebHandler : UnitySingleton<UnityWebHandler> {
     }
 
     IEnumerator HandleGet(string url, Action<UnityWebRequest> callback) {
-        UnityWebRequest www = UnityWebRequest.Get(url);
-        yield return www.SendWebRequest();
-        if (!string.IsNullOrEmpty(www.error)) {
-            Debugger.Log(string.Format("[Request]HTTP Errors:{0} {1}", url, www.error));
+        using (UnityWebRequest www = UnityWebRequest.Get(url)) {
+            yield return www.SendWebRequest();
+            if (!string.IsNullOrEmpty(www.error)) {
+                Debugger.Log(string.Format("[Request]HTTP Errors:{0} {1}", url, www.error));
+            }
+            callback(www);
         }
-        callback(www);
     }
 }

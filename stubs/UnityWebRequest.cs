@@ -20,7 +20,7 @@ namespace UnityEngine.Networking
         public override bool isDone { get { return task.IsCompleted; } }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient s_client = new HttpClient();
         readonly HttpRequestMessage m_request;
@@ -42,6 +42,8 @@ namespace UnityEngine.Networking
         public string error { get; private set; }
 
         public bool isDone { get { return m_operation != null && m_operation.isDone; } }
+
+        public void Dispose() { m_request.Dispose(); }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {

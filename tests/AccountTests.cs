@@ -1,5 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -32,9 +36,42 @@ public class AccountTests
         {
             Assert.Contains("RegisterFailed daldanex 注册失败 用户已存在\n", host.Run("register carol pw\nregister carol pw\n"));
             // another phone, which has not saved carol
-            string output = host.Run("login carol\nlogin carol wrong\n", Host.NewFolder());
-            Assert.Single(Host.Lines(output, "LogoutSuccess"));
-            Assert.Equal(new[] { "LoginFailed daldanex 登录验证失败", "LoginReTry" }, Host.Lines(output, "LoginFailed", "LoginReTry", "LoginSuccess"));
+            string output = host.Run("login carol\nlogin carol wrong\nlogin carol pw\n", Host.NewFolder());
+            Assert.Equal(2, Host.Lines(output, "LogoutSuccess").Length);
+            string[] lines = Host.Lines(output, "LoginFailed", "LoginReTry", "LoginSuccess");
+            Assert.Equal(new[] { "LoginFailed daldanex 登录验证失败", "LoginReTry" }, lines.Take(2));
+            // the retyped password, not the mistyped one that the first try kept
+            Assert.StartsWith("LoginSuccess {U8ID=1001 ", lines.Skip(2).Single());
+        }
+    }
+
+    [Fact]
+    public void FailedLoginOrTokenRequestIsALoginFailure()
+    {
+        using (Host host = new Host(serve: false))
+        using (HttpListener auth = new HttpListener())
+        {
+            // an auth server that lets only "ok" log in and fails every other request but the server list
+            auth.Prefixes.Add("http://127.0.0.1:" + host.Port + "/");
+            auth.Start();
+            string list = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "serverlist.xml"))
+                .Replace("{address}", "127.0.0.1").Replace("{port}", host.Port.ToString());
+            Task.Run(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context = auth.GetContext();
+                    string path = context.Request.Url.AbsolutePath, body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    string answer = path.EndsWith("serverlist.xml") ? list
+                        : path.EndsWith("daldanex/login") && body.Contains("userName=ok&") ? "{\"result\":0,\"id\":1}" : "";
+                    context.Response.StatusCode = answer == "" ? 500 : 200;
+                    byte[] bytes = Encoding.UTF8.GetBytes(answer);
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+            });
+            Assert.Equal(new[] { "LoginFailed daldanex 登录验证失败", "LoginReTry", "LoginFailed daldanex u8 Token 验证失败", "LoginReTry" },
+                Host.Lines(host.Run("login bad pw\nlogin ok pw\n"), "LoginFailed", "LoginReTry", "LoginSuccess"));
         }
     }
 

@@ -36,6 +36,9 @@ public class ChannelSdkTests
             output = host.Run(bind + "unbind 900\n", Host.NewFolder());
             Assert.Equal(new[] { "BindFailedHaveData daldanex 正式帐号已有游戏数据", "UnBindUserSucceeded" },
                 Host.Lines(output, "BindFailedHaveData", "UnBindUserSucceeded"));
+            // a new guest, not yet in the game, binds at once
+            output = host.Run("guest\nbind WeChat\n" + WeChatLogin("902"), Host.NewFolder());
+            Assert.Single(Host.Lines(output, "BindSucceeded"));
         }
     }
 }

@@ -39,6 +39,13 @@ public class StartUpTests
         {
             File.WriteAllText(Path.Combine(host.Persistent, "config.xml"), "<Config><Accounts");
             Assert.Contains("OnUpdateMessage 帐号信息配置失败.", host.Run(""));
+            // an account with no zone, then settings with no music
+            foreach (string config in new[] { "<Account UserName=\"a\" Password=\"p\" LastServer=\"101\" /></Accounts>",
+                "</Accounts><Settings Agreement=\"True\" SoundSfx=\"True\" />" })
+            {
+                File.WriteAllText(Path.Combine(host.Persistent, "config.xml"), "<Config><Accounts LastAccount=\"a\">" + config + "</Config>");
+                Assert.Contains("OnUpdateMessage 帐号信息配置失败.", host.Run(""));
+            }
             File.Delete(Path.Combine(host.Streaming, "sdkconfig.txt"));
             string[] messages = Host.Lines(host.Run(""), "OnUpdateMessage");
             Assert.Contains("OnUpdateMessage 游戏信息配置失败.", messages);

@@ -38,31 +38,31 @@ public class SDKCallback : MonoBehaviour
         var dataDir = Singleton<JsonSerialize>.Instance.DecodeJsonToDict(jsonData);
         if (dataDir == null)
         {
-            Singleton<GameLogin>.Instance.LoginFailed("U8返回登录失败");
+            Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.LOGIN_CHECK_FAILED);
             return;
         }
         object obj = null;
-        if (dataDir.TryGetValue("isSuc", out obj) && !Convert.ToBoolean(obj))
+        if (dataDir.TryGetValue(SDKConsts.IS_SUCCESS, out obj) && !Convert.ToBoolean(obj))
         {
-            Singleton<GameLogin>.Instance.LoginFailed("U8返回登录失败");
+            Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.LOGIN_CHECK_FAILED);
             return;
         }
 
         object isSwitchAccount = null;
         //有些平台是需要在objectvie-C层实现登出的
         //objectvie-C层判断是切换账号就不回传给c#层的
-        if (!dataDir.TryGetValue("isSwitchAccount", out isSwitchAccount))
+        if (!dataDir.TryGetValue(SDKConsts.SDK_SWITCH_ACCOUNT, out isSwitchAccount))
         {
             isSwitchAccount = false;
 			Debugger.Log("iOS切换账号直接在objective-c层实现");
         }
 
-        var userID = dataDir["userID"].ToString();
-        var sdkUserID = dataDir["sdkUserID"].ToString();
-        var userName = dataDir["username"].ToString();
-        var sdkUsername = dataDir["sdkUsername"].ToString();
-        var token = dataDir["token"].ToString();
-        Debugger.Log("U8返回登录成功");
+        var userID = dataDir[SDKConsts.USER_ID].ToString();
+        var sdkUserID = dataDir[SDKConsts.SDK_USER_ID].ToString();
+        var userName = dataDir[SDKConsts.USER_NAME].ToString();
+        var sdkUsername = dataDir[SDKConsts.SDK_USER_NAME].ToString();
+        var token = dataDir[SDKConsts.USER_TOKEN].ToString();
+        Debugger.Log(SDKConsts.LOGIN_CHECK_SUCCESS);
 
 		LoginParams par = new LoginParams
 		{

@@ -138,7 +138,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
     {
         if (obj == null)
         {
-            Singleton<GameLogin>.Instance.RegisterFailed("daldanex 注册失败");
+            Singleton<GameLogin>.Instance.RegisterFailed(SDKConsts.DALDANEX_REGISTER_CHECK_FAILED);
             return;
         }
 
@@ -150,7 +150,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
             dict.TryGetValue(SDKConsts.RESULT, out retObj);
         if (retObj == null)
         {
-            Singleton<GameLogin>.Instance.RegisterFailed("daldanex 注册失败");
+            Singleton<GameLogin>.Instance.RegisterFailed(SDKConsts.DALDANEX_REGISTER_CHECK_FAILED);
             return;
         }
 
@@ -158,7 +158,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         {
             case "0":
                 {
-                    Debugger.Log("daldanex 注册成功");
+                    Debugger.Log(SDKConsts.DALDANEX_REGISTER_CHECK_SUCCESS);
                     RegisterParams param = new RegisterParams();
                     param.UserName = name;
                     param.Password = pwd;
@@ -167,12 +167,12 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
                 break;
             case "1":
                 {
-                    Singleton<GameLogin>.Instance.RegisterFailed("daldanex 登录验证失败");
+                    Singleton<GameLogin>.Instance.RegisterFailed(SDKConsts.MIVAREX_CHECK_FAILED);
                 }
                 break;
             case "2":
                 {
-                    Singleton<GameLogin>.Instance.RegisterFailed("daldanex 注册失败 用户已存在");
+                    Singleton<GameLogin>.Instance.RegisterFailed(SDKConsts.DALDANEX_REGISTER_CHECK_FAILED_USER_ALREADY);
                 }
                 break;
             default:
@@ -205,7 +205,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         Dictionary<string, object> dict = Singleton<JsonSerialize>.Instance.DecodeJsonToDict(value);
         if (dict == null)
         {
-            Singleton<GameLogin>.Instance.LoginFailed("daldanex 登录验证失败");
+            Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.MIVAREX_CHECK_FAILED);
             return;
         }
 
@@ -213,7 +213,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         dict.TryGetValue(SDKConsts.RESULT, out retObj);
         if (retObj == null)
         {
-            Singleton<GameLogin>.Instance.LoginFailed("daldanex 登录验证失败");
+            Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.MIVAREX_CHECK_FAILED);
             return;
         }
 
@@ -221,18 +221,18 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         {
             case "0":
                 {
-                    Debugger.Log("daldanex 登录验证成功");
+                    Debugger.Log(SDKConsts.MIVAREX_CHECK_SUCCESS);
                     DaldanexToken(value);
                 }
                 break;
             case "1":
                 {
-                    Singleton<GameLogin>.Instance.LoginFailed("daldanex 登录验证失败");
+                    Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.MIVAREX_CHECK_FAILED);
                 }
                 break;
             case "2":
                 {
-                    Singleton<GameLogin>.Instance.LoginFailed("daldanex 登录异常");
+                    Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.MIVAREX_CHECK_EXCEPTION);
                 }
                 break;
             default:
@@ -273,7 +273,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         Dictionary<string, object> dict = Singleton<JsonSerialize>.Instance.DecodeJsonToDict(value);
         if (dict == null)
         {
-            Singleton<GameLogin>.Instance.LoginFailed("daldanex u8 Token 验证失败");
+            Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.DALDANEX_TOKEN_CHECK_FAILED);
             return;
         }
 
@@ -281,7 +281,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         dict.TryGetValue(SDKConsts.TOKEN_RESULT_STATE, out retObj);
         if (retObj == null)
         {
-            Singleton<GameLogin>.Instance.LoginFailed("daldanex u8 Token 验证失败");
+            Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.DALDANEX_TOKEN_CHECK_FAILED);
             return;
         }
 
@@ -294,7 +294,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
                     dict.TryGetValue(SDKConsts.DATA, out dataObj);
                     if (dataObj == null)
                     {
-                        Singleton<GameLogin>.Instance.LoginFailed("daldanex u8 Token 验证失败");
+                        Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.DALDANEX_TOKEN_CHECK_FAILED);
                         return;
                     }
 
@@ -307,7 +307,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
                     v.TryGetValue(SDKConsts.USER_TOKEN, out tokenObj);
                     v.TryGetValue(SDKConsts.USER_NAME, out usernameObj);
                     v.TryGetValue(SDKConsts.SDK_USER_ID, out sdkUserIDObj);
-                    Debugger.Log("daldanex u8 Token 验证成功");
+                    Debugger.Log(SDKConsts.DALDANEX_TOKEN_CHECK_SUCCESS);
 
                     LoginParams param = new LoginParams();
                     param.U8ID = userIDObj.ToString();
@@ -328,7 +328,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
                 break;
             default:
                 {
-                    Singleton<GameLogin>.Instance.LoginFailed("daldanex u8 Token 验证失败");
+                    Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.DALDANEX_TOKEN_CHECK_FAILED);
                 }
                 break;
         }
@@ -357,7 +357,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         Dictionary<string, object> dict = Singleton<JsonSerialize>.Instance.DecodeJsonToDict(value);
         if (dict == null)
         {
-            Singleton<GameLogin>.Instance.BindFailed("daldanex 游客绑定第三方失败");
+            Singleton<GameLogin>.Instance.BindFailed(SDKConsts.DALDANEX_BIND_GUEST_FAILED);
             return;
         }
 
@@ -365,7 +365,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         dict.TryGetValue(SDKConsts.RESULT, out retObj);
         if (retObj == null)
         {
-            Singleton<GameLogin>.Instance.BindFailed("daldanex 游客绑定第三方失败");
+            Singleton<GameLogin>.Instance.BindFailed(SDKConsts.DALDANEX_BIND_GUEST_FAILED);
             return;
         }
 
@@ -373,23 +373,23 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         {
             case "1":
                 {
-                    Debugger.Log("daldanex 游客绑定第三方成功");
+                    Debugger.Log(SDKConsts.DALDANEX_BIND_GUEST_SUCCESS);
                     Singleton<GameLogin>.Instance.BindSucceeded();
                 }
                 break;
             case "5":
                 {
-                    Singleton<GameLogin>.Instance.BindFailedBinded("daldanex 游客帐号已被绑定过");
+                    Singleton<GameLogin>.Instance.BindFailedBinded(SDKConsts.DALDANEX_BIND_GUEST_FAILED1);
                 }
                 break;
             case "8":
                 {
-                    Singleton<GameLogin>.Instance.BindFailedHaveData("daldanex 正式帐号已有游戏数据");
+                    Singleton<GameLogin>.Instance.BindFailedHaveData(SDKConsts.DALDANEX_BIND_GUEST_FAILED2);
                 }
                 break;
             default:
                 {
-                    Singleton<GameLogin>.Instance.BindFailed("daldanex 游客绑定第三方失败");
+                    Singleton<GameLogin>.Instance.BindFailed(SDKConsts.DALDANEX_BIND_GUEST_FAILED);
                 }
                 break;
         }
@@ -419,7 +419,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
     {
         if (obj == null)
         {
-            Singleton<GameLogin>.Instance.PayFailed("daldanex 支付系统错误");
+            Singleton<GameLogin>.Instance.PayFailed(SDKConsts.DALDANEX_PAY_CHECK_FAILED);
             return;
         }
 
@@ -431,7 +431,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
             dict.TryGetValue(SDKConsts.RESULT, out retObj);
         if (retObj == null)
         {
-            Singleton<GameLogin>.Instance.PayFailed("daldanex 支付系统错误");
+            Singleton<GameLogin>.Instance.PayFailed(SDKConsts.DALDANEX_PAY_CHECK_FAILED);
             return;
         }
 
@@ -439,18 +439,18 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         {
             case "0":
                 {
-                    Debugger.Log("daldanex 支付成功");
+                    Debugger.Log(SDKConsts.DALDANEX_PAY_CHECK_SUCCESS);
                     Singleton<GameLogin>.Instance.PaySucceeded();
                 }
                 break;
             case "1":
                 {
-                    Singleton<GameLogin>.Instance.PayFailed("daldanex 支付余额不足");
+                    Singleton<GameLogin>.Instance.PayFailed(SDKConsts.DALDANEX_PAY_CHECK_NOT_ENOUGH);
                 }
                 break;
             case "2":
                 {
-                    Singleton<GameLogin>.Instance.PayFailed("daldanex 支付系统错误");
+                    Singleton<GameLogin>.Instance.PayFailed(SDKConsts.DALDANEX_PAY_CHECK_FAILED);
                 }
                 break;
             default:
@@ -480,13 +480,13 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
             {
                 case "1":
                     {
-                        Debugger.Log("解绑帐号成功");
+                        Debugger.Log(SDKConsts.DALDANEX_UN_BIND_USER_SUCCESS);
                         Singleton<GameLogin>.Instance.UnBindUserSucceeded();
                     }
                     break;
                 default:
                     {
-                        Debugger.Log("解绑帐号失败");
+                        Debugger.Log(SDKConsts.DALDANEX_UN_BIND_USER_FAILED);
                         Singleton<GameLogin>.Instance.UnBindUserFailed();
                     }
                     break;

@@ -110,7 +110,7 @@ public class GameLogin : Singleton<GameLogin> {
         OnLoginStarted();
     }
 
-    public void OnUpdate( float deletaTime ) {
+    public void OnUpdate( float deltaTime ) {
         OnUpdateMessage();
         switch ( m_state ) {
             case ELoginState.GameConfigure:

@@ -35,14 +35,14 @@ public class SDKCallback : MonoBehaviour
 	{ 
         Debugger.Log("[U8 SDK Callback] OnLoginSuc");
 
-        var dataDir = Singleton<JsonSerialize>.Instance.DecodeJsonToDict(jsonData);
-        if (dataDir == null)
+        var dataDict = Singleton<JsonSerialize>.Instance.DecodeJsonToDict(jsonData);
+        if (dataDict == null)
         {
             Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.LOGIN_CHECK_FAILED);
             return;
         }
         object obj = null;
-        if (dataDir.TryGetValue(SDKConsts.IS_SUCCESS, out obj) && !Convert.ToBoolean(obj))
+        if (dataDict.TryGetValue(SDKConsts.IS_SUCCESS, out obj) && !Convert.ToBoolean(obj))
         {
             Singleton<GameLogin>.Instance.LoginFailed(SDKConsts.LOGIN_CHECK_FAILED);
             return;
@@ -51,17 +51,17 @@ public class SDKCallback : MonoBehaviour
         object isSwitchAccount = null;
         //有些平台是需要在objectvie-C层实现登出的
         //objectvie-C层判断是切换账号就不回传给c#层的
-        if (!dataDir.TryGetValue(SDKConsts.SDK_SWITCH_ACCOUNT, out isSwitchAccount))
+        if (!dataDict.TryGetValue(SDKConsts.SDK_SWITCH_ACCOUNT, out isSwitchAccount))
         {
             isSwitchAccount = false;
 			Debugger.Log("iOS切换账号直接在objective-c层实现");
         }
 
-        var userID = dataDir[SDKConsts.USER_ID].ToString();
-        var sdkUserID = dataDir[SDKConsts.SDK_USER_ID].ToString();
-        var userName = dataDir[SDKConsts.USER_NAME].ToString();
-        var sdkUsername = dataDir[SDKConsts.SDK_USER_NAME].ToString();
-        var token = dataDir[SDKConsts.USER_TOKEN].ToString();
+        var userID = dataDict[SDKConsts.USER_ID].ToString();
+        var sdkUserID = dataDict[SDKConsts.SDK_USER_ID].ToString();
+        var userName = dataDict[SDKConsts.USER_NAME].ToString();
+        var sdkUsername = dataDict[SDKConsts.SDK_USER_NAME].ToString();
+        var token = dataDict[SDKConsts.USER_TOKEN].ToString();
         Debugger.Log(SDKConsts.LOGIN_CHECK_SUCCESS);
 
 		LoginParams par = new LoginParams

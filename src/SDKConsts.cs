@@ -53,8 +53,8 @@ public class SDKConsts
 
     public const string DALDANEX_BIND_GUEST_SUCCESS = "daldanex 游客绑定第三方成功";
     public const string DALDANEX_BIND_GUEST_FAILED = "daldanex 游客绑定第三方失败";
-    public const string DALDANEX_BIND_GUEST_FAILED1 = "daldanex 游客帐号已被绑定过";
-    public const string DALDANEX_BIND_GUEST_FAILED2 = "daldanex 正式帐号已有游戏数据";
+    public const string DALDANEX_BIND_GUEST_FAILED_BINDED = "daldanex 游客帐号已被绑定过";
+    public const string DALDANEX_BIND_GUEST_FAILED_HAVE_DATA = "daldanex 正式帐号已有游戏数据";
 
     public const string DALDANEX_UN_BIND_USER_SUCCESS = "解绑帐号成功";
     public const string DALDANEX_UN_BIND_USER_FAILED = "解绑帐号失败";

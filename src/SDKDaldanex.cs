@@ -12,7 +12,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
     string m_daldanexPayURL = "";
     string m_daldanexBindGuestURL = "";
     string m_daldanexUnBindUserURL = "";
-    string m_u8ID = "";
+    string m_sdkUserID = "";
 
     int AppID
     {
@@ -248,7 +248,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
         object idObj = null;
         if (dict.TryGetValue(SDKConsts.SDK_USER_ID2, out idObj))
         {
-            m_u8ID = idObj.ToString();
+            m_sdkUserID = idObj.ToString();
         }
 
         WWWForm form = new WWWForm();
@@ -314,7 +314,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
                     param.Token = tokenObj.ToString();
                     param.UserName = usernameObj.ToString();
                     param.SDKUserName = sdkUserIDObj.ToString();
-                    param.SDKUserID = m_u8ID;
+                    param.SDKUserID = m_sdkUserID;
                     param.IsSwitchAccount = false;
                     param.IsGuest = true;
 
@@ -379,12 +379,12 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
                 break;
             case "5":
                 {
-                    Singleton<GameLogin>.Instance.BindFailedBinded(SDKConsts.DALDANEX_BIND_GUEST_FAILED1);
+                    Singleton<GameLogin>.Instance.BindFailedBinded(SDKConsts.DALDANEX_BIND_GUEST_FAILED_BINDED);
                 }
                 break;
             case "8":
                 {
-                    Singleton<GameLogin>.Instance.BindFailedHaveData(SDKConsts.DALDANEX_BIND_GUEST_FAILED2);
+                    Singleton<GameLogin>.Instance.BindFailedHaveData(SDKConsts.DALDANEX_BIND_GUEST_FAILED_HAVE_DATA);
                 }
                 break;
             default:

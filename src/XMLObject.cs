@@ -78,14 +78,14 @@ public class AccountsList {
                 acclist.Add(acc);
             }
         }
-        foreach ( var loacl in acclist ) {
-            if ( string.Equals(loacl.UserName, account.UserName) ) {
-                loacl.Password = account.Password;
-                loacl.GameServer = account.GameServer;
-                loacl.GameZone = account.GameZone;
-                loacl.Visitor = account.Visitor;
-                loacl.LoginPlatform = account.LoginPlatform;
-                loacl.EnterGame = account.EnterGame;
+        foreach ( var local in acclist ) {
+            if ( string.Equals(local.UserName, account.UserName) ) {
+                local.Password = account.Password;
+                local.GameServer = account.GameServer;
+                local.GameZone = account.GameZone;
+                local.Visitor = account.Visitor;
+                local.LoginPlatform = account.LoginPlatform;
+                local.EnterGame = account.EnterGame;
                 AccountInfoList = acclist.ToArray();
                 return;
             }

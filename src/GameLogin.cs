@@ -42,9 +42,7 @@ public class GameLogin : Singleton<GameLogin> {
     public CHANNEL_NAME ChannelName
     {
         get {
-            CHANNEL_NAME channel_name = CHANNEL_NAME.None;
-            channel_name = (CHANNEL_NAME)Enum.Parse(typeof(CHANNEL_NAME), m_sdkArgs.Config.ChannelName);
-            return channel_name;
+            return (CHANNEL_NAME)Enum.Parse(typeof(CHANNEL_NAME), m_sdkArgs.Config.ChannelName);
         }
     }
     public CHANNEL_UI ChannelUI

@@ -61,8 +61,7 @@ public class LoginArgs
 
 	private string DecodeElement(XmlElement element, string key)
 	{
-		string szValue = "";
-		szValue = element.GetAttribute(key);
+		string szValue = element.GetAttribute(key);
 		if (string.IsNullOrEmpty(szValue)) {
 			//文件错误或者需要兼容
 			Debugger.LogWarning("{0}文件错误或者需要兼容 key={1}", LOGIN_ARGS_FILENAME, key);

@@ -49,7 +49,7 @@ public class LoginConsts
 		m_loginProcessMsg.TryGetValue(state, out msg);
 
 		if (string.IsNullOrEmpty(msg)) {
-			msg = string.Format("不明确的登录状态.");
+			msg = "不明确的登录状态.";
 		}
 
 		return msg;

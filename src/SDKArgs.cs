@@ -55,8 +55,7 @@ public class SDKArgs
             return;
         }
 
-        var _str = str.ToString();
-        DecodeConfig(_str);
+        DecodeConfig(str.ToString());
     }
 
     public SDKArgs(Action success, Action failed, string url)

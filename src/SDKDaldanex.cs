@@ -47,7 +47,7 @@ public class SDKDaldanex : Singleton<SDKDaldanex>
                 default:
                     Debugger.LogError("Daldanex SDK App key is not existed!");
                     break;
-            };
+            }
             return appKey;
         }
     }

@@ -43,7 +43,7 @@ public class ServerArgs : IRequestHandler
 	
     public GameZone GetGameZoneWithId(int id)
     {
-        var zone = (GameZone)null;
+        GameZone zone = null;
         for (var i = 0; i < m_config.GameZones.Length; ++i) {
             if (m_config.GameZones[i].Id == id) {
                 zone = m_config.GameZones[i];
@@ -55,7 +55,7 @@ public class ServerArgs : IRequestHandler
 
     public GameServer GetGameServerWithId(int id)
     {
-        var server = (GameServer) null;
+        GameServer server = null;
         for (var i = 0; i < m_config.GameServers.Length; ++i)
         {
             if (m_config.GameServers[i].Id == id)
